@@ -1,0 +1,118 @@
+using UnityEngine;
+
+public class MusicManagerScript : MonoBehaviour
+{
+    public GameObject EasySong;
+    public GameObject MediumSong;
+    public GameObject HardSong;
+    public bool EasyTriggered;
+    public bool MediumTriggered;
+    public bool MediumTriggeredTriggered;
+    public bool HardTriggered;
+    public bool HardTriggeredTriggered;
+    [SerializeField] private float MaxVolume;
+    [SerializeField] private float VolumeChangeRate;
+    public float EasyVolume;
+    public float MediumVolume;
+    public float HardVolume;
+    // Start is called before the first frame update
+    void Start()
+    {
+
+        EasyTriggered = true;
+        MediumTriggered = false;
+        MediumTriggeredTriggered = false;
+        HardTriggered = false;
+        EasySong.GetComponent<AudioSource>().volume = 0;
+        MediumSong.GetComponent<AudioSource>().volume = 0;
+        HardSong.GetComponent<AudioSource>().volume = 0;
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if(PlayerController.playercontroller.PlayerHealth < 1)
+        {
+            EasySong.GetComponent<AudioSource>().Stop();
+            MediumSong.GetComponent<AudioSource>().Stop();
+            HardSong.GetComponent<AudioSource>().Stop();
+        }
+        EasyVolume = EasySong.GetComponent<AudioSource>().volume;
+        MediumVolume = MediumSong.GetComponent<AudioSource>().volume;
+        HardVolume = HardSong.GetComponent<AudioSource>().volume;
+        if (EasyTriggered == true)
+        {
+            if (EasySong.GetComponent<AudioSource>().isPlaying == false)
+            { //if easy not playing, play, volume 0
+                EasySong.GetComponent<AudioSource>().Play();
+                EasySong.GetComponent<AudioSource>().volume = 0;
+            }
+            else if (EasySong.GetComponent<AudioSource>().volume < MaxVolume)
+            {
+
+                EasySong.GetComponent<AudioSource>().volume += (VolumeChangeRate * Time.deltaTime);
+            }
+            else
+            {
+                EasySong.GetComponent<AudioSource>().volume = MaxVolume;
+                EasyTriggered = false;
+            }
+        }
+        if (Main.main.Points >= 100 && MediumTriggeredTriggered == false)
+        {
+
+            MediumTriggered = true;
+            MediumTriggeredTriggered = true;
+        }
+        if (MediumTriggered == true)
+        { //if medium music triggered
+            if (EasySong.GetComponent<AudioSource>().volume == 0)
+            { //and if easy music is silent, medium triggered = false (done)
+                MediumTriggered = false;
+            }
+
+            else if (MediumSong.GetComponent<AudioSource>().isPlaying == false)
+            {
+            }
+            else if (EasySong.GetComponent<AudioSource>().volume > 0)
+            {
+
+                if (MediumSong.GetComponent<AudioSource>().volume < MaxVolume)
+                {
+
+                }
+                else
+                {
+                    MediumTriggered = false;
+                }
+            }
+        }
+        if (Main.main.Points >= 500 && HardTriggeredTriggered == false)
+        {
+            HardTriggered = true;
+            HardTriggeredTriggered = true;
+        }
+        if (HardTriggered == true)
+        {
+            if (MediumSong.GetComponent<AudioSource>().volume == 0)
+            {
+                HardTriggered = false;
+            }
+            if (HardSong.GetComponent<AudioSource>().isPlaying == false)
+            {
+            }
+            else if (MediumSong.GetComponent<AudioSource>().volume > 0)
+            {
+                if (HardSong.GetComponent<AudioSource>().volume < MaxVolume)
+                {
+                }
+                else
+                {
+                    HardTriggered = false;
+                }
+            }
+        }
+
+    }
+}
