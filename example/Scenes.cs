@@ -10,6 +10,7 @@ public static class Scenes
 {
     public static void Start()
     {
+        PlayerLoop.QuitRequested = false;
         Input.mousePosition = new Vector3(960, 540, 0);
         PlayerLoop.SceneBuilder = Build;
         PlayerLoop.LoadScene(0);
@@ -36,7 +37,7 @@ public static class Scenes
         GameObject marble = PlayerLoop.Prefab(Make("Marble", null, 0, 0));
         Set(marble.AddComponent<MarbleScript>(), ("Ball", new PhysicsMaterial2D { name = "Ball" }), ("IgnitedSFX", Clip("Ignited")), ("CannonShotSFX", Clip("CannonShot")));
         marble.AddComponent<SpriteRenderer>().sprite = Art("Marble");
-        marble.AddComponent<Rigidbody2D>();
+        marble.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
         marble.AddComponent<Animator>();
         marble.AddComponent<AudioSource>();
         marble.AddComponent<Collider2D>();

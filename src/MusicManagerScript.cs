@@ -74,13 +74,16 @@ public class MusicManagerScript : MonoBehaviour
 
             else if (MediumSong.GetComponent<AudioSource>().isPlaying == false)
             {
+                MediumSong.GetComponent<AudioSource>().Play();
+                MediumSong.GetComponent<AudioSource>().volume = 0;
             }
             else if (EasySong.GetComponent<AudioSource>().volume > 0)
             {
 
                 if (MediumSong.GetComponent<AudioSource>().volume < MaxVolume)
                 {
-
+                    EasySong.GetComponent<AudioSource>().volume -= (VolumeChangeRate * Time.deltaTime);
+                    MediumSong.GetComponent<AudioSource>().volume += (VolumeChangeRate * Time.deltaTime);
                 }
                 else
                 {
@@ -101,11 +104,15 @@ public class MusicManagerScript : MonoBehaviour
             }
             if (HardSong.GetComponent<AudioSource>().isPlaying == false)
             {
+                HardSong.GetComponent<AudioSource>().Play();
+                HardSong.GetComponent<AudioSource>().volume = 0;
             }
             else if (MediumSong.GetComponent<AudioSource>().volume > 0)
             {
                 if (HardSong.GetComponent<AudioSource>().volume < MaxVolume)
                 {
+                    MediumSong.GetComponent<AudioSource>().volume -= (VolumeChangeRate * Time.deltaTime);
+                    HardSong.GetComponent<AudioSource>().volume += (VolumeChangeRate * Time.deltaTime);
                 }
                 else
                 {

@@ -21,7 +21,7 @@ namespace UnityEngine
         // Makes the scene of a build index; set by the host's part.
         public static Action<int> SceneBuilder;
         public static int ActiveScene { get; private set; }
-        public static bool QuitRequested { get; internal set; }
+        public static bool QuitRequested { get; set; }
 
         // The scene's objects that run: active, with all their parents.
         public static IEnumerable<GameObject> Running => objects.Where(o => o.activeInHierarchy).ToList();
