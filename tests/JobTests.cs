@@ -315,7 +315,9 @@ public class JobTests
         float intensity = background.intensity;
         GameObject marble = Game.FiredMarble();
         PlayerLoop.Contact(marble, Host.Find("Rim"));
-        Assert.Equal("RimShot", Game.Get<AudioSource>("Rim").clip.name);
+        AudioSource rim = Game.Get<AudioSource>("Rim");
+        Assert.Equal("RimShot", rim.clip.name);
+        Assert.True(rim.isPlaying);
         Assert.True(background.intensity > intensity);
         PupilScript pupil = Game.Get<PupilScript>("Pupil");
         System.Reflection.FieldInfo randomFactor = typeof(PupilScript).GetField("RandomFactor", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
