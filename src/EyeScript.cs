@@ -24,6 +24,9 @@ public class EyeScript : MonoBehaviour
     {
         if (Main.main.RESTART) {
             Damaged = false;
+            DamageTriggered = false;
+            DamagedTime = 0;
+            GetComponent<SpriteRenderer>().color = Color.white;
         }
 
 

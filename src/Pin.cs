@@ -198,12 +198,12 @@ public class Pin : MonoBehaviour{
         if (RandomWeightInt <= DefaultPinWeight) {
             PinType = "DefaultPin";
             gameObject.tag = "DefaultPin";
-        } else if (RandomWeightInt > DefaultPinWeight && RandomWeightInt < RedPinWeight + DefaultPinWeight) {
+        } else if (RandomWeightInt > DefaultPinWeight && RandomWeightInt <= RedPinWeight + DefaultPinWeight) {
             PinType = "RedPin";
             gameObject.tag = "RedPin";
             Main.main.RedIntroduced = true;
             anim.SetBool("isRedPin", true);
-        } else if (RandomWeightInt > RedPinWeight + DefaultPinWeight && RandomWeightInt < HomingPinWeight + RedPinWeight + DefaultPinWeight) {
+        } else if (RandomWeightInt > RedPinWeight + DefaultPinWeight && RandomWeightInt <= HomingPinWeight + RedPinWeight + DefaultPinWeight) {
             PinType = "HomingRedPin";
             gameObject.tag = "HomingRedPin";
             Main.main.HomingPinIntroduced = true;
