@@ -1,5 +1,5 @@
-// One short test a job of shared/jobs.md, through the scenes that the example makes and the
-// stand-in's loop. The scripts share static state, so the tests run one at a time.
+// One short test for each thing that the game does, through the scenes that the example makes
+// and the stand-in's loop. The scripts share static state, so the tests run one at a time.
 using System;
 using System.IO;
 using System.Linq;
